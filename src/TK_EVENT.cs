@@ -1,0 +1,4 @@
+public enum TK_EVENT
+{
+	FIRE,
+}
