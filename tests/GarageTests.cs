@@ -104,8 +104,9 @@ public class GarageTests : SceneTest
 	{
 		SetGold(10000);
 		TKD_SettingCtl garage = Garage(0, "Shell", "Reload", "Hawkeye", "Engine", "Armor", "Fuel", "Magnet", "Grease");
+		UserUpgradeInfo saved = Saved("TANK0");
 		foreach (string key in new[] { "SHELL", "RELOAD", "HAWKEYE", "ENGINE", "ARMOR", "FUEL", "MAGNET", "GREASE" })
-			Assert.Equal(1, Saved("TANK0").GetUpgradeValByKey(key));
+			Assert.Equal(1, saved.GetUpgradeValByKey(key));
 		Assert.Equal("9250", garage.gold.text);
 		Assert.Equal("+1", garage.speedUp.text);
 		Assert.Equal("Level 1", garage.magnetUp.text);
