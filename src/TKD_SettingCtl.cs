@@ -121,7 +121,6 @@ public class TKD_SettingCtl : MonoBehaviour
 	/// </summary>
 	virtual public void GUI_Update()
 	{
-		bool TRUE = true;
 		TankInfo	tankInfo = tankMngObj.GetTankInfoByID(myTankID);
 		UpgradeInfo thisUpgrade=null;
 		int tankUpval;
@@ -164,7 +163,7 @@ public class TKD_SettingCtl : MonoBehaviour
 
 				// A pending buy request is dropped when the tank is already unlocked, so it cannot
 				// carry over to a locked tank browsed to later.
-				if(screen3.buy==TRUE)
+				if(screen3.buy)
 					screen3.buy=false;
 			}else{
 				battle.gameObject.SetActive(false);
@@ -175,7 +174,7 @@ public class TKD_SettingCtl : MonoBehaviour
 				if(upgradeInfo.GetUpgradeValByKey("GOLD")>=tankInfo.gold){
 					locked.gameObject.SetActive(false);
 					buy.gameObject.SetActive(true);
-					if (screen3.buy==TRUE){
+					if (screen3.buy){
 						// Gold is taken and LOCK cleared in the same frame, and buy is reset so
 						// the next frame sees the tank as unlocked and does not charge again.
 						upgradeInfo.SetUpgradeValByKey("GOLD",upgradeInfo.GetUpgradeValByKey("GOLD")-tankInfo.gold);
@@ -200,13 +199,13 @@ public class TKD_SettingCtl : MonoBehaviour
 		
 		// Only one request is handled per frame because of the else-if chain; back is checked
 		// first and is not reset here.
-		if(screen3.back==TRUE){
+		if(screen3.back){
 			myTankIdx = id;
 			SpawnTank();
 			upgradeInfo.id = myTankID;
 			upgradeInfo.LoadUpgradeInfo();
 		}else
-		if(screen3.next_Tank==TRUE){
+		if(screen3.next_Tank){
 			myTankIdx++;
 			// Index wraps around: with 3 tanks, next from index 2 goes to 0 and back from 0 goes
 			// to 2.
@@ -218,7 +217,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			upgradeInfo.LoadUpgradeInfo();
 			screen3.next_Tank=false;
 		}else
-		if(screen3.back_Tank==TRUE){
+		if(screen3.back_Tank){
 			myTankIdx--;
 			if(myTankIdx < 0 ) myTankIdx = tankIDarr.length-1;
 			SpawnTank();
@@ -229,7 +228,7 @@ public class TKD_SettingCtl : MonoBehaviour
 
 
 		//Skills
-		if(screen3.shell_Tank==TRUE){
+		if(screen3.shell_Tank){
 			
 			upgradeName="SHELL";
 			thisUpgrade = tankMngObj.GetUpgradeInfoByID(upgradeName);
@@ -247,7 +246,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			screen3.shell_Tank=false;
 			
 		}else
-		if(screen3.reload_Tank==TRUE){
+		if(screen3.reload_Tank){
 			upgradeName="RELOAD";
 			thisUpgrade = tankMngObj.GetUpgradeInfoByID(upgradeName);
 			tankUpval = upgradeInfo.GetUpgradeValByKey(upgradeName);
@@ -261,7 +260,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			screen3.reload_Tank=false;
 			
 		}else
-		if(screen3.hawk_Tank==TRUE){
+		if(screen3.hawk_Tank){
 			upgradeName="HAWKEYE";
 			thisUpgrade = tankMngObj.GetUpgradeInfoByID(upgradeName);
 			tankUpval = upgradeInfo.GetUpgradeValByKey(upgradeName);
@@ -274,7 +273,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			screen3.hawk_Tank=false;
 			
 		}else
-		if(screen3.speed_Tank==TRUE){
+		if(screen3.speed_Tank){
 			upgradeName="ENGINE";
 			thisUpgrade = tankMngObj.GetUpgradeInfoByID(upgradeName);
 			tankUpval = upgradeInfo.GetUpgradeValByKey(upgradeName);
@@ -288,7 +287,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			screen3.speed_Tank=false;
 			
 		}else
-		if(screen3.armor_Tank==TRUE){
+		if(screen3.armor_Tank){
 			upgradeName="ARMOR";
 			thisUpgrade = tankMngObj.GetUpgradeInfoByID(upgradeName);
 			tankUpval = upgradeInfo.GetUpgradeValByKey(upgradeName);
@@ -302,7 +301,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			screen3.armor_Tank=false;
 			
 		}else
-		if(screen3.fuel_Tank==TRUE){
+		if(screen3.fuel_Tank){
 			upgradeName="FUEL";
 			thisUpgrade = tankMngObj.GetUpgradeInfoByID(upgradeName);
 			tankUpval = upgradeInfo.GetUpgradeValByKey(upgradeName);
@@ -316,7 +315,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			screen3.fuel_Tank=false;
 			
 		}else
-		if(screen3.magnet_Tank==TRUE){
+		if(screen3.magnet_Tank){
 			upgradeName="MAGNET";
 			thisUpgrade = tankMngObj.GetUpgradeInfoByID(upgradeName);
 			tankUpval = upgradeInfo.GetUpgradeValByKey(upgradeName);
@@ -330,7 +329,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			screen3.magnet_Tank=false;
 			
 		}else
-		if(screen3.grease_Tank==TRUE){
+		if(screen3.grease_Tank){
 			upgradeName="GREASE";
 			thisUpgrade = tankMngObj.GetUpgradeInfoByID(upgradeName);
 			tankUpval = upgradeInfo.GetUpgradeValByKey(upgradeName);
