@@ -48,9 +48,6 @@ public class TKD_SettingCtl : MonoBehaviour
 
 	virtual public void CallBackFunc(TK_EVENT eid, TK_TankCtl tkCtl, GameObject go, string param)
 	{
-		string[] strArr = param.Split(";"[0]);
-		TK_ItemCtl		itemCtl = null;
-		TK_TankCtl		targetTankCtl = null;
 	}
 
 
@@ -99,7 +96,6 @@ public class TKD_SettingCtl : MonoBehaviour
         myTankID = tankIDarr[myTankIdx].ToString();
         // The chosen tank id is saved at once, so the next Start reopens on the same tank.
         PlayerPrefs.SetString("myTankID", myTankID);
-		TankInfo tinfo = tankMngObj.GetTankInfoByID(myTankID);
 
         myTankCtl = tankMngObj.SpawnTank("DemoTank", "Demo", tankIDarr[myTankIdx].ToString(), new Vector3(0, 0, 0), Quaternion.AngleAxis(230, Vector3.up));
 		myTankCtl.CallBackFunction = this.CallBackFunc;
