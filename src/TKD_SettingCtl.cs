@@ -394,13 +394,13 @@ public class TKD_SettingCtl : MonoBehaviour
 	/// by GUI_Update on the same frame.
 	/// </summary>
 	virtual public void GetUpgradeButton(string upgradeName, TextMesh textUp, TextMesh textCost, string mark){
-		UpgradeInfo	upgradeInfo = null;
+		UpgradeInfo	thisUpgrade = null;
 		int v;
 		
-		upgradeInfo	= tankMngObj.GetUpgradeInfoByID(upgradeName); 
-		v 	= this.upgradeInfo.GetUpgradeValByKey(upgradeName);
+		thisUpgrade	= tankMngObj.GetUpgradeInfoByID(upgradeName); 
+		v 	= upgradeInfo.GetUpgradeValByKey(upgradeName);
 
-		textCost.text =	""+ (v >= upgradeInfo.max ? "max" : ""+upgradeInfo.cost[v]);
+		textCost.text =	""+ (v >= thisUpgrade.max ? "max" : ""+thisUpgrade.cost[v]);
 	}
 
 	
@@ -408,12 +408,12 @@ public class TKD_SettingCtl : MonoBehaviour
 	/// Same as GetUpgradeButton, for upgrades shown as "Level n" without a mark.
 	/// </summary>
 	virtual public void GetUpgradeButton1(string upgradeName, TextMesh textUp, TextMesh textCost){
-		UpgradeInfo	upgradeInfo = null;
+		UpgradeInfo	thisUpgrade = null;
 		int v;
 
-		upgradeInfo	= tankMngObj.GetUpgradeInfoByID(upgradeName); 
-		v 	= this.upgradeInfo.GetUpgradeValByKey(upgradeName);
+		thisUpgrade	= tankMngObj.GetUpgradeInfoByID(upgradeName); 
+		v 	= upgradeInfo.GetUpgradeValByKey(upgradeName);
 		
-		textCost.text =	""+ (v >= upgradeInfo.max ? "max" : ""+upgradeInfo.cost[v]);
+		textCost.text =	""+ (v >= thisUpgrade.max ? "max" : ""+thisUpgrade.cost[v]);
 	}
 }
