@@ -264,7 +264,7 @@ public class TKD_SettingCtl : MonoBehaviour
 				upgradeInfo.SetUpgradeValByKey("GOLD",upgradeInfo.GetUpgradeValByKey("GOLD")-thisUpgrade.cost[tankUpval]);
 				tankUpval++;
 				upgradeInfo.SetUpgradeValByKey(upgradeName, tankUpval);
-				GetUpgradeButton1(upgradeName, hawkUp, hawkCost);
+				GetUpgradeButton(upgradeName, hawkUp, hawkCost);
 			}
 			screen3.hawk_Tank=false;
 			
@@ -320,7 +320,7 @@ public class TKD_SettingCtl : MonoBehaviour
 				upgradeInfo.SetUpgradeValByKey("GOLD",upgradeInfo.GetUpgradeValByKey("GOLD")-thisUpgrade.cost[tankUpval]);
 				tankUpval++;
 				upgradeInfo.SetUpgradeValByKey(upgradeName, tankUpval);
-				GetUpgradeButton1(upgradeName, magnetUp, magnetCost);
+				GetUpgradeButton(upgradeName, magnetUp, magnetCost);
 			}
 			screen3.magnet_Tank=false;
 			
@@ -334,7 +334,7 @@ public class TKD_SettingCtl : MonoBehaviour
 				upgradeInfo.SetUpgradeValByKey("GOLD",upgradeInfo.GetUpgradeValByKey("GOLD")-thisUpgrade.cost[tankUpval]);
 				tankUpval++;
 				upgradeInfo.SetUpgradeValByKey(upgradeName, tankUpval);
-				GetUpgradeButton1(upgradeName, greaseUp, greaseCost);
+				GetUpgradeButton(upgradeName, greaseUp, greaseCost);
 			}
 			screen3.grease_Tank=false;
 			
@@ -405,9 +405,9 @@ public class TKD_SettingCtl : MonoBehaviour
 
 	
 	/// <summary>
-	/// Same as GetUpgradeButton, for upgrades shown as "Level n" without a mark.
+	/// Same as the GetUpgradeButton above, for upgrades shown as "Level n" without a mark.
 	/// </summary>
-	virtual public void GetUpgradeButton1(string upgradeName, TextMesh textUp, TextMesh textCost){
+	virtual public void GetUpgradeButton(string upgradeName, TextMesh textUp, TextMesh textCost){
 		UpgradeInfo	thisUpgrade = null;
 		int v;
 
